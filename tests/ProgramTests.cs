@@ -55,32 +55,20 @@ public class ProgramTests : IDisposable
         return ((IXMessage)db.Load(id)).Body;
     }
 
-    [Fact]
-    public void CreateEmailMessage_PrintsTheStoredPendingOutgoingEmail()
+    [Theory]
+    [InlineData("CreateEmailMessage", "jane@example.com", "E-mail", "BradeNor E-mail Message")]
+    [InlineData("CreateSmsMessage", "+4412345678", "SMS", "")]
+    public void CreateMessage_PrintsTheStoredPendingOutgoingMessage(string program, string recipient, string type, string subject)
     {
-        string output = Run("CreateEmailMessage", "jane@example.com\nHello Jane\n");
+        string output = Run(program, $"{recipient}\nHello there\n");
 
         Assert.Contains("  ID               : 1\n", output);
         Assert.Contains("  Direction        : Outgoing\n", output);
-        Assert.Contains("  Type             : E-mail\n", output);
+        Assert.Contains($"  Type             : {type}\n", output);
         Assert.Contains("  Status           : Pending\n", output);
-        Assert.Contains("  Recipient        : jane@example.com\n", output);
-        Assert.Contains("  Subject          : BradeNor E-mail Message\n", output);
-        Assert.Contains("  Body             : Hello Jane\n", output);
-    }
-
-    [Fact]
-    public void CreateSmsMessage_PrintsTheStoredPendingOutgoingSms()
-    {
-        string output = Run("CreateSmsMessage", "+4412345678\nHello by SMS\n");
-
-        Assert.Contains("  ID               : 1\n", output);
-        Assert.Contains("  Direction        : Outgoing\n", output);
-        Assert.Contains("  Type             : SMS\n", output);
-        Assert.Contains("  Status           : Pending\n", output);
-        Assert.Contains("  Recipient        : +4412345678\n", output);
-        Assert.Contains("  Subject          : \n", output);
-        Assert.Contains("  Body             : Hello by SMS\n", output);
+        Assert.Contains($"  Recipient        : {recipient}\n", output);
+        Assert.Contains($"  Subject          : {subject}\n", output);
+        Assert.Contains("  Body             : Hello there\n", output);
     }
 
     [Fact]

@@ -55,7 +55,7 @@ namespace AXSMSCFGLib
 
         public void Close()
         {
-            LastError = table == null ? ErrorNotOpen : 0;
+            IsOpen();
             table = null;
         }
 

@@ -8,7 +8,6 @@ namespace ModifyMessage
         static void Main(string[] args)
         {
             AXSMSCFGLib.IXMessageDB oMessageDB = new AXSMSCFGLib.XMessageDBClass();
-            AXSMSCFGLib.XConstantsClass oConstants = new XConstantsClass();
 
             oMessageDB.Open();
             if (oMessageDB.LastError > 0)
